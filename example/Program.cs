@@ -100,6 +100,8 @@ static class Program
         zone = Make("Respawn zone", "Untagged", new Vector3(0f, 0f, 10f));
         RespawnController respawn = zone.AddComponent<RespawnController>();
         Set(respawn, "_player", player);
+        Set(respawn, "_tramp", trap);
+        Set(respawn, "_enemyMele", enemy);
         Set(respawn, "_initialRespawn", firstRespawn);
         Set(respawn, "_finalRespawn", finalRespawn);
         finish = Make("Finish", "finish", new Vector3(0f, 0f, 20f));
