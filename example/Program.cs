@@ -55,7 +55,7 @@ static class Program
         Play("the enemy touches the player: the level reloads", 0);
         Play("S for 0.3 s: walks back", 3, KeyCode.S);
         Enter(enemy, player);
-        Play("the enemy reaches the player: back to the checkpoint", 0);
+        Play("the enemy reaches the player: to the closest checkpoint", 0);
         Enter(enemy, zone);
         Play("the enemy enters the respawn zone: back to the first respawn", 0);
         Enter(player, zone);

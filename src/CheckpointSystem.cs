@@ -45,8 +45,14 @@ public class CheckpointSystem : MonoBehaviour
     {
         if (other.gameObject.CompareTag("EnemyMele") || other.gameObject.CompareTag("Tramp"))
         {
-            // The Player is moved to the old checkpoint first, and only then is the closest one
-            // picked, so that choice is measured from the new position.
+            // The closest checkpoint is picked from where the Player was hit, then the Player is
+            // moved onto it.
+            Transform newCheckpoint = FindClosestCheckpoint();
+            if (newCheckpoint != null)
+            {
+                currentCheckpoint = newCheckpoint;
+            }
+
             if (currentCheckpoint != null)
             {
                 GameObject player = GameObject.FindGameObjectWithTag("Player");
@@ -54,12 +60,6 @@ public class CheckpointSystem : MonoBehaviour
                 {
                     player.transform.position = currentCheckpoint.position;
                 }
-            }
-
-            Transform newCheckpoint = FindClosestCheckpoint();
-            if (newCheckpoint != null)
-            {
-                currentCheckpoint = newCheckpoint;
             }
         }
     }

@@ -188,14 +188,15 @@ public class Tests
     {
         GameObject player = Make("Player", Vector3.left);
         player.AddComponent<CheckpointSystem>().checkpointLayer = 1 << 8;
-        Make("Checkpoint", new Vector3(5f, 0f, 0f));
+        Make("Checkpoint", Vector3.left * 1.5f);
         Make("Checkpoint", Vector3.right).layer = 8;
+        Make("Checkpoint", Vector3.left + Vector3.back).layer = 8;
         player.SendMessage("Start");
         foreach (string tag in new[] { "Untagged", "EnemyMele", "Tramp" })
         {
             player.transform.position = Vector3.left;
             Enter(player, tag);
-            AssertAt(tag == "Untagged" ? Vector3.left : Vector3.right, player.transform.position);
+            AssertAt(tag == "Untagged" ? Vector3.left : Vector3.left + Vector3.back, player.transform.position);
         }
     }
 
