@@ -11,7 +11,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Limits the pitch to -90..90 degrees, the same range as ControlCamera.
     /// </summary>
-    private float maxYRotation = 90f;
+    private float maxXRotation = 90f;
     private Rigidbody rb;
 
      void Start()
@@ -67,7 +67,7 @@ public class PlayerController : MonoBehaviour
         float mouseY = Input.GetAxis("Mouse Y") * velocidadRotacion;
 
         rotX -= mouseY;
-        rotX = Mathf.Clamp(rotX, -maxYRotation, maxYRotation);
+        rotX = Mathf.Clamp(rotX, -maxXRotation, maxXRotation);
 
         rotY += mouseX;
 
